@@ -55,26 +55,26 @@ public class Bezier : MonoBehaviour {
 	/// </summary>
 	Vector3[] getSegment(int first, float step) {
 		var line = new Vector3[samples + 1];
-		float length = 0;
+		// along[i] is the length of the line from its start to sample i.
+		var along = new float[samples + 1];
 		for (int i = 0; i <= samples; i++) {
 			line[i] = getPoint(first, (float)i / samples);
 			if (i > 0) {
-				length += (line[i] - line[i - 1]).magnitude;
+				along[i] = along[i - 1] + (line[i] - line[i - 1]).magnitude;
 			}
 		}
+		float length = along[samples];
 
 		int count = System.Math.Max(1, (int)System.Math.Ceiling(length / step));
 		var result = new Vector3[count + 1];
 		int j = 0;
-		float walked = 0;
 		for (int n = 0; n < count; n++) {
 			float target = length * n / count;
-			while (j < samples - 1 && walked + (line[j + 1] - line[j]).magnitude < target) {
-				walked += (line[j + 1] - line[j]).magnitude;
+			while (j < samples - 1 && along[j + 1] < target) {
 				j++;
 			}
-			float piece = (line[j + 1] - line[j]).magnitude;
-			result[n] = piece > 0 ? Vector3.Lerp(line[j], line[j + 1], (target - walked) / piece) : line[j];
+			float piece = along[j + 1] - along[j];
+			result[n] = piece > 0 ? Vector3.Lerp(line[j], line[j + 1], (target - along[j]) / piece) : line[j];
 		}
 		result[count] = line[samples];
 		return result;
