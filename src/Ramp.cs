@@ -109,7 +109,7 @@ public class Ramp : MonoBehaviour {
 			tris[t++] = v + 4;
 			
 			tris[t++] = v + 1;
-			tris[t++] = v + 3;
+			tris[t++] = v + 4;
 			tris[t++] = v + 2;
 			
 			tris[t++] = v + 2;
@@ -137,7 +137,7 @@ public class Ramp : MonoBehaviour {
 			tris[t++] = v + 6 + 4;
 			
 			tris[t++] = v + 6 + 1;
-			tris[t++] = v + 6 + 3;
+			tris[t++] = v + 6 + 4;
 			tris[t++] = v + 6 + 2;
 			
 			tris[t++] = v + 6 + 2;

@@ -10,6 +10,6 @@ public class Rotate : MonoBehaviour
 	void Update () 
 	{
 		// Scaled by frame time, so the spin speed doesn't depend on frame rate.
-		transform.RotateAroundLocal(Vector3.right, Time.deltaTime * 360);
+		transform.RotateAroundLocal(Vector3.right, Time.deltaTime * 360 * Mathf.Deg2Rad);
 	}
 }

@@ -43,6 +43,16 @@ public class RampTests : SceneTest {
 		MeshRenderer[] renderers = ramp.GetComponentsInChildren<MeshRenderer>();
 		Assert.Equal(2, renderers.Length);
 		Assert.Equal(pylons * 12, renderers[1].GetComponent<MeshFilter>().mesh.vertices.Length);
+		// A point's two prisms are closed but for their bottoms: each edge runs once, and its
+		// reverse runs in the next triangle, save the three bottom edges of each.
+		int[] t = renderers[1].GetComponent<MeshFilter>().mesh.triangles;
+		HashSet<(int, int)> edges = new HashSet<(int, int)>();
+		for (int i = 0; i < 42; i++)
+			Assert.True(edges.Add((t[i], t[i % 3 == 2 ? i - 2 : i + 1])));
+		int open = 0;
+		foreach ((int a, int b) in edges)
+			if (!edges.Contains((b, a))) open++;
+		Assert.Equal(6, open);
 		Assert.Single(plain.GetComponentsInChildren<MeshRenderer>());
 		Assert.Null(ramp.GetComponent<Bezier>());
 	}

@@ -114,6 +114,7 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public const float PI = (float)Math.PI;
+		public const float Deg2Rad = PI / 180;
 
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Abs(float f) { return Math.Abs(f); }

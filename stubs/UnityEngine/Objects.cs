@@ -110,9 +110,9 @@ namespace UnityEngine {
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 
-		// Turns about an axis of its own, by degrees.
+		// Turns about an axis of its own, by radians.
 		public void RotateAroundLocal(Vector3 axis, float angle) {
-			localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+			localRotation = localRotation * Quaternion.AngleAxis(angle / Mathf.Deg2Rad, axis);
 		}
 	}
 
