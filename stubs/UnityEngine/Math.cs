@@ -58,8 +58,8 @@ namespace UnityEngine {
 
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
-		internal static Quaternion AngleAxis(float degrees, Vector3 axis) {
-			double half = degrees * Math.PI / 360;
+		internal static Quaternion AngleAxis(float radians, Vector3 axis) {
+			double half = radians / 2.0;
 			Vector3 v = axis.normalized * (float)Math.Sin(half);
 			return new Quaternion(v.x, v.y, v.z, (float)Math.Cos(half));
 		}

@@ -112,7 +112,7 @@ namespace UnityEngine {
 
 		// Turns about an axis of its own, by radians.
 		public void RotateAroundLocal(Vector3 axis, float angle) {
-			localRotation = localRotation * Quaternion.AngleAxis(angle / Mathf.Deg2Rad, axis);
+			localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
 		}
 	}
 
