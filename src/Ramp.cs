@@ -34,7 +34,7 @@ public class Ramp : MonoBehaviour {
 
 		Destroy(bezier);
 		// Same layer as the collider children.
-		gameObject.layer = 10;
+		gameObject.layer = Layers.road;
 		// Marked static only when there is no rigidbody, since a body would move it.
 		if (!rigidbody) {
 			gameObject.isStatic = true;
@@ -333,7 +333,7 @@ public class Ramp : MonoBehaviour {
 			GameObject go = createMesh(verts, null, tris, null);
 			go.AddComponent<MeshCollider>();
 			go.isStatic = true;
-			go.layer = 10;
+			go.layer = Layers.road;
 
 		});
 	}
