@@ -170,7 +170,6 @@ public class Ramp : MonoBehaviour {
 		var tris = new int[(spline.Length - 1) * 24];
 		
 		float l = 0;
-		Quaternion rot = Quaternion.identity;
 		for (int i = 0; i < spline.Length; i++) {
 			Vector3 a, b;
 			if (i < spline.Length - 1) {
@@ -269,7 +268,6 @@ public class Ramp : MonoBehaviour {
 			var verts = new Vector3[points.Length * 4];
 			var tris = new int[(points.Length - 1) * 24];
 			
-			Quaternion rot = Quaternion.identity;
 			for (int i = 0; i < points.Length; i++) {
 				Vector3 a, b;
 				if (i < points.Length - 1) {
