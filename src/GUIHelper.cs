@@ -22,8 +22,7 @@ public static class GUIHelper
 	}
 
 	public static Rect Inset(this Rect rect, float left, float top, float right, float bottom) {
-		Rect newRect = new Rect(rect.x + left, rect.y + top, rect.width - left  - right, rect.height - top - bottom);
-		return newRect;
+		return new Rect(rect.x + left, rect.y + top, rect.width - left  - right, rect.height - top - bottom);
     }
 
     /// <summary>
